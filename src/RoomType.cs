@@ -1,0 +1,7 @@
+public enum RoomType
+{
+    Food,
+    Fun,
+    Social,
+    Bathroom
+}

@@ -61,8 +61,6 @@ public static class Program
             return;
         }
         button.onClick.Invoke();
-        // A second frame, so that a scene the press loads has started before the next command.
-        Host.Frame();
         Host.Frame();
     }
 

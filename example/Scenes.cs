@@ -15,8 +15,8 @@ public static class Scenes
     static readonly (float xMin, float yMin, float xMax, float yMax)[] walls =
     {
         (-1, -1, 12.5f, -0.25f), (-1, 11.75f, 12.5f, 12.5f), (-1, -1, -0.25f, 12.5f), (11.75f, -1, 12.5f, 12.5f),
-        (5.5f, -0.25f, 6, 2.5f), (5.5f, 3.5f, 6, 8), (5.5f, 9, 6, 11.75f),
-        (-0.25f, 5.5f, 2.5f, 6), (3.5f, 5.5f, 8, 6), (9, 5.5f, 11.75f, 6),
+        (5.5f, -0.25f, 6, 2), (5.5f, 4, 6, 7.5f), (5.5f, 9.5f, 6, 11.75f),
+        (-0.25f, 5.5f, 2, 6), (4, 5.5f, 7.5f, 6), (9.5f, 5.5f, 11.75f, 6),
     };
 
     static readonly (RoomType type, float x, float y)[] rooms =

@@ -323,7 +323,6 @@ public class PawnAI : MonoBehaviour
             {
                 // record location for investigation
                 string currentRoomName = GetCurrentRoomName();
-                string currentAction = CurrentIntent.ToString();
                 // Witness range here (10) is separate from PawnInvestigationData.detectionRadius
                 // (5), which decides who a witness saw.
                 float witnessRadius = 10f; // pawns within 10 units can witness
@@ -342,7 +341,7 @@ public class PawnAI : MonoBehaviour
                         {
                             // Every other registered pawn gets the record, not only those in
                             // range; the killer's position is used as the murder location.
-                            investigationData.RecordMurderEvent(currentRoomName, currentAction, transform.position);
+                            investigationData.RecordMurderEvent(currentRoomName, pawn.CurrentIntent.ToString(), transform.position);
                         }
 
                         // Make pawns flee in panic if they're within witness radius

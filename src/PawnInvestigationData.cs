@@ -51,8 +51,7 @@ public class PawnInvestigationData : MonoBehaviour
         if (lastMurderInfo == null)
             return "I have no information about the murder.";
 
-        // Action is the killer's intent string passed in by PawnAI, so every witness reports the
-        // killer's activity, not its own.
+        // Action is this witness's own intent at the murder, passed in by PawnAI.
         string action = TranslateAction(lastMurderInfo.actionAtTime);
         string report = $"When the murder happened, I was {action}.";
 

@@ -53,8 +53,14 @@ namespace UnityEngine
             for (int i = (int)MathF.Ceiling(seconds / FrameTime - 0.001f); i > 0; i--) Frame();
         }
 
+        /// <summary>One frame: a scene asked for since the last frame loads first, as Unity loads it in the next frame.</summary>
         public static void Frame()
         {
+            if (sceneToLoad is int index)
+            {
+                sceneToLoad = null;
+                Load(index);
+            }
             Input.keysDown = new HashSet<KeyCode>(nextKeys);
             nextKeys.Clear();
             Input.mouseDown = nextClick;
@@ -83,11 +89,6 @@ namespace UnityEngine
 
             foreach (var obj in destroyQueue.ToArray()) DestroyNow(obj);
             destroyQueue.Clear();
-            if (sceneToLoad is int index)
-            {
-                sceneToLoad = null;
-                Load(index);
-            }
         }
 
         static void Load(int index)

@@ -137,7 +137,7 @@ namespace UnityEngine.SceneManagement
 
     public static class SceneManager
     {
-        /// <summary>The load happens at the end of the frame, as in Unity.</summary>
+        /// <summary>The load happens at the start of the next frame, as in Unity.</summary>
         public static void LoadScene(int sceneBuildIndex) => Host.sceneToLoad = sceneBuildIndex;
 
         public static Scene GetActiveScene() => new Scene { buildIndex = Host.activeScene };

@@ -21,14 +21,12 @@ static class Play
         Host.MoveMouse(Screen.width / 2f, Screen.height / 2f);
         SceneManager.LoadScene(scene);
         Host.Frame();
-        Host.Frame();
     }
 
-    /// <summary>Presses a showing button, then runs a frame so that a scene it loads has started.</summary>
+    /// <summary>Presses a showing button, then runs a frame.</summary>
     public static void Press(string name)
     {
         Object.FindObjectsByType<Button>(FindObjectsSortMode.None).Single(b => b.name == name && b.interactable).onClick.Invoke();
-        Host.Frame();
         Host.Frame();
     }
 

@@ -80,7 +80,7 @@ public static class Program
         foreach (var text in Object.FindObjectsByType<TextMeshProUGUI>(FindObjectsSortMode.None))
             if (!string.IsNullOrEmpty(text.text))
                 Console.WriteLine($"  \"{text.text}\"");
-        var buttons = Object.FindObjectsByType<Button>(FindObjectsSortMode.None);
-        Console.WriteLine("  Buttons: " + string.Join(" ", buttons.Select(b => b.interactable ? $"[{b.name}]" : $"({b.name})")));
+        foreach (var button in Object.FindObjectsByType<Button>(FindObjectsSortMode.None))
+            Console.WriteLine(button.interactable ? $"  [{button.name}]" : $"  ({button.name}, not interactable)");
     }
 }

@@ -14,9 +14,8 @@ namespace UnityEngine
     public class BoxCollider2D : Collider2D
     {
         public Vector2 size = new Vector2(1, 1);
-        public Vector2 offset;
 
-        public override Bounds bounds => new Bounds(transform.position + (Vector3)offset, size);
+        public override Bounds bounds => new Bounds(transform.position, size);
     }
 
     public struct RaycastHit2D

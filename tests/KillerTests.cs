@@ -72,5 +72,6 @@ public class KillerTests
         Host.Frame();
         Assert.True(GameOverManager.Instance.gameOverPanel.activeInHierarchy);
         Assert.Equal("All innocents are dead. The killer wins!", GameOverManager.Instance.gameOverText.text);
+        Assert.Equal(0f, Time.timeScale);
     }
 }

@@ -82,7 +82,7 @@ namespace UnityEngine
         public Color color = Color.white;
     }
 
-    public enum KeyCode { None, A, I, Escape }
+    public enum KeyCode { A, I, Escape }
 
     /// <summary>The state of the current frame, which Host sets before it.</summary>
     public static class Input

@@ -28,6 +28,7 @@ public class PawnAI : MonoBehaviour
     [Header("Room Stay")]
     float roomTimer;
     const float ROOM_DELAY = 1f;
+    Room currentRoom; // the room this pawn entered and uses
     [Header("Killer Settings")]
     [Tooltip("Tick to mark this pawn as the killer")]
     public bool isKiller = false;
@@ -317,6 +318,9 @@ public class PawnAI : MonoBehaviour
         {
             // move toward target location directly
             roomTargetPosition = targetPawn.transform.position;
+            // A killer called away from a room gives it up.
+            if (CurrentState == PawnState.UsingRoom)
+                currentRoom.ClearCurrentUser(this);
             CurrentState = PawnState.Moving;
 
             if (Vector2.Distance(transform.position, targetPawn.transform.position) <= murderRange)
@@ -513,6 +517,7 @@ public class PawnAI : MonoBehaviour
                             if (CurrentState != PawnState.UsingRoom)
                             {
                                 CurrentState = PawnState.UsingRoom;
+                                currentRoom = room;
                                 room.SetCurrentUser(this);
                             }
 
@@ -570,16 +575,16 @@ public class PawnAI : MonoBehaviour
         roomTargetPosition = (Vector2)transform.position + offset;
         roomTimer = 0f;
         detourTarget = null;
+        // The flight gets a whole decision period before the pawn decides again.
+        decisionTimer = 0f;
     }
 
     void RefillNeed()
     {
-        Room room = GetTargetRoom();
+        Room room = currentRoom;
         if (room == null) return;
 
         Collider2D col = room.GetComponent<Collider2D>();
-        // A room of the same type is re-picked at random here, so with several such rooms the
-        // check can use a different room than the one entered.
         if (col != null && !col.bounds.Contains(transform.position))
             return;
 

@@ -5,7 +5,7 @@ using Xunit;
 /// <summary>Job 10: the killer, its murders and the end they bring.</summary>
 public class KillerTests
 {
-    const int KillScene = 10;
+    const int KillScene = 10, RoomScene = 11;
 
     [Fact]
     public void KillerAssigner_MarksExactlyOnePawn()
@@ -17,7 +17,8 @@ public class KillerTests
     [Fact]
     public void Killer_KillsInRange_WitnessesReportTheirOwnActionAndFlee_CorpseAndBloodStay()
     {
-        // The killer between two innocents, each within its murder range.
+        // The killer between two innocents, each within its murder range; it kills just before
+        // their first decision.
         Host.RegisterScene(KillScene, () =>
         {
             new GameObject("PawnManager").AddComponent<PawnManager>();
@@ -29,7 +30,7 @@ public class KillerTests
                 pawn.AddComponent<PawnInvestigationData>();
                 var ai = pawn.AddComponent<PawnAI>();
                 ai.isKiller = x == 0;
-                ai.minStartDelay = ai.maxStartDelay = 0.1f;
+                ai.minStartDelay = ai.maxStartDelay = 1.9f;
             }
         });
         Play.Load(KillScene);
@@ -39,7 +40,7 @@ public class KillerTests
         foreach (var pawn in innocents)
             pawn.GetComponent<PawnAI>().CurrentIntent = PawnAI.PawnIntent.UseToilet;
 
-        Host.Run(0.5f);
+        Host.Run(2);
         var corpse = innocents.Single(p => p.GetComponent<PawnAI>() == null);
         var witness = innocents.Single(p => p != corpse);
         Assert.True(corpse);
@@ -50,6 +51,46 @@ public class KillerTests
         Vector2 seen = witness.transform.position;
         Host.Run(1);
         Assert.True(Vector2.Distance(seen, witness.transform.position) > 1);
+    }
+
+    [Fact]
+    public void Killer_GivesUpTheRoomItUsesWhenTheHuntStarts()
+    {
+        // The killer in a private room, its victim far outside it.
+        Host.RegisterScene(RoomScene, () =>
+        {
+            var box = new GameObject("Bathroom") { layer = LayerMask.NameToLayer("Ignore Raycast") };
+            var collider = box.AddComponent<BoxCollider2D>();
+            collider.size = new Vector2(4, 4);
+            collider.isTrigger = true;
+            var room = box.AddComponent<Room>();
+            room.roomType = RoomType.Bathroom;
+            room.IsPrivate = true;
+            new GameObject("RoomManager").AddComponent<RoomManager>();
+            new GameObject("PawnManager").AddComponent<PawnManager>();
+            foreach (float x in new[] { 0f, 20f })
+            {
+                var pawn = new GameObject("Pawn");
+                pawn.transform.position = new Vector2(x, 0);
+                pawn.AddComponent<BoxCollider2D>();
+                var ai = pawn.AddComponent<PawnAI>();
+                ai.isKiller = x == 0;
+                ai.minStartDelay = ai.maxStartDelay = 1;
+            }
+        });
+        Play.Load(RoomScene);
+        var killer = Play.Pawns.Single(p => p.isKiller);
+        var victim = Play.Pawns.Single(p => !p.isKiller);
+        var bathroom = RoomManager.Instance.GetRoom(RoomType.Bathroom);
+        killer.needs.toilet = 0;
+        killer.CurrentIntent = PawnAI.PawnIntent.UseToilet;
+        killer.CurrentState = PawnAI.PawnState.Moving;
+        Host.Frame();
+        Assert.False(bathroom.CanUseRoom(victim));
+
+        Host.Run(1);
+        Assert.Equal(PawnAI.PawnState.Moving, killer.CurrentState);
+        Assert.True(bathroom.CanUseRoom(victim));
     }
 
     [Fact]

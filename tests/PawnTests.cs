@@ -49,6 +49,12 @@ public class PawnTests
     [Fact]
     public void Names_AreDrawnFromThePool_ReturnedAndRefilled()
     {
+        // The pool outlives scenes, so the one earlier tests drew from goes first.
+        if (NameManager.Instance)
+        {
+            Object.Destroy(NameManager.Instance.gameObject);
+            Host.Frame();
+        }
         Play.Load(Scenes.Game);
         var names = Play.Pawns.Select(p => p.name).ToList();
         Assert.Equal(names.Count, names.Distinct().Count());

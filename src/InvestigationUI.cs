@@ -97,13 +97,13 @@ public class InvestigationUI : MonoBehaviour
             // everyone else Relaxed in green.
             if (pawn.hasBeenInvestigated)
             {
-                string isStressed = pawn.isKiller ? "Stressed" : "Relaxed";
-                stressText.text = $"Status: {isStressed}";
+                string status = pawn.isKiller ? "Stressed" : "Relaxed";
+                stressText.text = $"Status: {status}";
                 stressText.color = pawn.isKiller ? Color.red : Color.green;
             }
             else
             {
-                stressText.text = $"Status: Unknown";
+                stressText.text = "Status: Unknown";
                 stressText.color = Color.gray;
             }
         }

@@ -581,10 +581,9 @@ public class PawnAI : MonoBehaviour
 
     void RefillNeed()
     {
-        Room room = currentRoom;
-        if (room == null) return;
+        if (currentRoom == null) return;
 
-        Collider2D col = room.GetComponent<Collider2D>();
+        Collider2D col = currentRoom.GetComponent<Collider2D>();
         if (col != null && !col.bounds.Contains(transform.position))
             return;
 
@@ -611,7 +610,7 @@ public class PawnAI : MonoBehaviour
             if (roomTimer >= ROOM_DELAY)
             {
                 // Clear room usage
-                room.ClearCurrentUser(this);
+                currentRoom.ClearCurrentUser(this);
                 CurrentState = PawnState.Idle;
                 CurrentIntent = PawnIntent.None;
                 roomTimer = 0f;
